@@ -1,0 +1,57 @@
+using WireCAD.Interfaces;
+using WireCAD.Delegates;
+using WireCAD.BodyProviders;
+using WireCAD.PortProviders;
+using VectorDraw.Professional.vdCollections;
+using WireCAD;
+
+namespace WireCAD.Library.ExtraShapes.Plugin
+{
+    public class MyPlugin : IPluginCore
+    {
+        Workspace workspace = null;
+        BodyList list = null;
+
+        public bool HasPermissionToRun(IWorkspace ws, Identity id)
+        {
+            return true;
+        }
+        public void Load(IWorkspace ws)
+        {
+            workspace = (Workspace)ws;
+            workspace.GetCustomLibraryShapes += new GetCustomLibraryShapesDelegate(Workspace_GetCustomLibraryShapes);
+            workspace.GetCustomLibraryShapeInfos += new GetCustomLibraryShapeInfosDelegate(Workspace_GetCustomLibraryShapeInfos);
+        }
+
+        public void Unload(IWorkspace ws)
+        {
+            workspace.GetCustomLibraryShapes -= new GetCustomLibraryShapesDelegate(Workspace_GetCustomLibraryShapes);
+            workspace.GetCustomLibraryShapeInfos -= new GetCustomLibraryShapeInfosDelegate(Workspace_GetCustomLibraryShapeInfos);
+        }
+
+
+        void Workspace_GetCustomLibraryShapes(object sender, GetCustomLibraryShapesEventArgs e)
+        {
+            JALRINEXBodyRectangleKite rectangle = new JALRINEXBodyRectangleKite(e.TheListOfBodies.TheDocument);
+            e.TheListOfBodies.Add(rectangle);
+            list = e.TheListOfBodies;
+
+            InputPinJALRINEXKite inkite = new InputPinJALRINEXKite(e.TheListOfInputPortTypes.TheDocument);
+            e.TheListOfInputPortTypes.Add(inkite);
+
+            OutputPinJALRINEXKite outkite = new OutputPinJALRINEXKite(e.TheListOfOuputPortTypes.TheDocument);
+            e.TheListOfOuputPortTypes.Add(outkite);
+        }
+        void Workspace_GetCustomLibraryShapeInfos(object sender, GetCustomLibraryShapeInfosEventArgs e)
+        {
+            StockShapeInfoEx TheStockShape = new StockShapeInfoEx
+            {
+                ShapeImage = (System.Drawing.Image)list.FindName("JALRINEX-Rectangle-Kite").GetImage(e.ShapeSize, e.ShapeSize, (DisplayPropertyInfoEx)null),
+                Description = "JALRINEX-Rectangle-Kite",
+                ShapeName = "JALRINEX-Rectangle-Kite"
+            };
+            e.TheStockShapes.Insert(0, TheStockShape);
+        }
+
+    }
+}
