@@ -34,6 +34,8 @@ namespace WireCAD.Library.ExtraShapes.Plugin
         {
             JALRINEXBodyRectangleKite rectangle = new JALRINEXBodyRectangleKite(e.TheListOfBodies.TheDocument);
             e.TheListOfBodies.Add(rectangle);
+            JALRINEXBodyOvalKite oval = new JALRINEXBodyOvalKite(e.TheListOfBodies.TheDocument);
+            e.TheListOfBodies.Add(oval);
             list = e.TheListOfBodies;
 
             InputPinJALRINEXKite inkite = new InputPinJALRINEXKite(e.TheListOfInputPortTypes.TheDocument);
@@ -41,6 +43,12 @@ namespace WireCAD.Library.ExtraShapes.Plugin
 
             OutputPinJALRINEXKite outkite = new OutputPinJALRINEXKite(e.TheListOfOuputPortTypes.TheDocument);
             e.TheListOfOuputPortTypes.Add(outkite);
+
+            InputGroupMarkerVerticalLineWGroupTextAndWinglets ingroup = new InputGroupMarkerVerticalLineWGroupTextAndWinglets(e.TheListOfInputGroupMarkers.TheDocument);
+            e.TheListOfInputGroupMarkers.Add(ingroup);
+
+            OutputGroupMarkerVerticalLineWGroupTextAndWinglets outgroup = new OutputGroupMarkerVerticalLineWGroupTextAndWinglets(e.TheListOfOutputGroupMarkers.TheDocument);
+            e.TheListOfOutputGroupMarkers.Add(outgroup);
         }
         void Workspace_GetCustomLibraryShapeInfos(object sender, GetCustomLibraryShapeInfosEventArgs e)
         {
@@ -51,6 +59,13 @@ namespace WireCAD.Library.ExtraShapes.Plugin
                 ShapeName = "JALRINEX-Rectangle-Kite"
             };
             e.TheStockShapes.Insert(0, TheStockShape);
+            TheStockShape = new StockShapeInfoEx
+            {
+                ShapeImage = (System.Drawing.Image)list.FindName("JALRINEX-Oval-Kite").GetImage(e.ShapeSize, e.ShapeSize, (DisplayPropertyInfoEx)null),
+                Description = "JALRINEX-Oval-Kite",
+                ShapeName = "JALRINEX-Oval-Kite"
+            };
+            e.TheStockShapes.Insert(1, TheStockShape);
         }
 
     }

@@ -8,6 +8,7 @@ using VectorDraw.Professional.vdPrimaries;
 using WireCAD.BodyProviders;
 using WireCAD.Delegates;
 using WireCAD.Enums;
+using WireCAD.GroupMarkers;
 using WireCAD.Interfaces;
 using WireCAD.PortProviders;
 
@@ -67,10 +68,14 @@ namespace WireCAD
             TheListOfBodies = new BodyList(doc);
             TheListOfInputPortTypes = new ProviderList<InputPinProviderBase>(doc);
             TheListOfOuputPortTypes = new ProviderList<OutputPinProviderBase>(doc);
+            TheListOfInputGroupMarkers = new ProviderList<InputGroupMarkerProviderBase>(doc);
+            TheListOfOutputGroupMarkers = new ProviderList<OutputGroupMarkerProviderBase>(doc);
         }
         public BodyList TheListOfBodies { get; }
         public ProviderList<InputPinProviderBase> TheListOfInputPortTypes { get; }
         public ProviderList<OutputPinProviderBase> TheListOfOuputPortTypes { get; }
+        public ProviderList<InputGroupMarkerProviderBase> TheListOfInputGroupMarkers { get; }
+        public ProviderList<OutputGroupMarkerProviderBase> TheListOfOutputGroupMarkers { get; }
     }
 
     public class GetCustomLibraryShapeInfosEventArgs : EventArgs

@@ -9,6 +9,7 @@ using VectorDraw.Professional.vdPrimaries;
 using WireCAD.BodyProviders;
 using WireCAD.Enums;
 using WireCAD.GlobalDataAccess;
+using WireCAD.GroupMarkers;
 using WireCAD.PortProviders;
 using Xunit;
 
@@ -57,6 +58,11 @@ namespace WireCAD.Library.ExtraShapes.Plugin.Tests
             });
         }
 
+        T GroupMarker<T>() where T : GroupMarkerConfig, new()
+        {
+            return new T { DisplayPropertyInfo = display, Layer = layer, Block = block, ParentBody = Body(), TopPortY = 5, BottomPortY = 1, Height = 4, GroupText = "AUDIO" };
+        }
+
         static void AssertPoints(IEnumerable<gPoint> points, params double[] xy)
         {
             Assert.Equal(xy, points.SelectMany(p => new[] { p.x, p.y }).Select(v => Math.Round(v, 9)));
@@ -94,11 +100,13 @@ namespace WireCAD.Library.ExtraShapes.Plugin.Tests
         }
 
         [Fact]
-        public void ShapesEventRegistersTheKiteBodiesAndPins()
+        public void ShapesEventRegistersTheKiteBodiesPinsAndGroupMarkers()
         {
-            Assert.Equal(new[] { "JALRINEX-Rectangle-Kite" }, shapes.TheListOfBodies.Select(b => b.Name));
+            Assert.Equal(new[] { "JALRINEX-Rectangle-Kite", "JALRINEX-Oval-Kite" }, shapes.TheListOfBodies.Select(b => b.Name));
             Assert.IsType<InputPinJALRINEXKite>(Assert.Single(shapes.TheListOfInputPortTypes));
             Assert.IsType<OutputPinJALRINEXKite>(Assert.Single(shapes.TheListOfOuputPortTypes));
+            Assert.IsType<InputGroupMarkerVerticalLineWGroupTextAndWinglets>(Assert.Single(shapes.TheListOfInputGroupMarkers));
+            Assert.IsType<OutputGroupMarkerVerticalLineWGroupTextAndWinglets>(Assert.Single(shapes.TheListOfOutputGroupMarkers));
             Assert.Same(doc, shapes.TheListOfBodies[0].TheDocument);
         }
 
@@ -109,9 +117,9 @@ namespace WireCAD.Library.ExtraShapes.Plugin.Tests
             infos.TheStockShapes.Add(new StockShapeInfoEx { ShapeName = "Host-Box" });
             workspace.RaiseGetCustomLibraryShapeInfos(infos);
 
-            Assert.Equal(new[] { "JALRINEX-Rectangle-Kite", "Host-Box" }, infos.TheStockShapes.Select(s => s.ShapeName));
-            Assert.Equal("JALRINEX-Rectangle-Kite", infos.TheStockShapes[0].Description);
-            Assert.Equal(new Size(48, 48), infos.TheStockShapes[0].ShapeImage.Size);
+            Assert.Equal(new[] { "JALRINEX-Rectangle-Kite", "JALRINEX-Oval-Kite", "Host-Box" }, infos.TheStockShapes.Select(s => s.ShapeName));
+            Assert.Equal(new[] { "JALRINEX-Rectangle-Kite", "JALRINEX-Oval-Kite" }, infos.TheStockShapes.Take(2).Select(s => s.Description));
+            Assert.All(infos.TheStockShapes.Take(2), s => Assert.Equal(new Size(48, 48), s.ShapeImage.Size));
         }
 
         [Fact]
@@ -139,6 +147,47 @@ namespace WireCAD.Library.ExtraShapes.Plugin.Tests
             rectangle.AfterDrawAll(body);
             Assert.Equal(100, display.VerticalPadding);
             Assert.False(display.HideInputConnector || display.HideOutputConnector);
+        }
+
+        [Fact]
+        public void OvalKiteDrawsBulgedOutlineAndTail()
+        {
+            shapes.TheListOfBodies.FindName("JALRINEX-Oval-Kite").Draw(Body());
+            vdPolyline outline = (vdPolyline)block.Entities[0], tail = (vdPolyline)block.Entities[1];
+            AssertPoints(outline.VertexList, 0, 6, 4, 6, 4, 8, 0, 8, 0, 6); /* twice the padding above the top */
+            Assert.Equal(new double[] { 0, 1, 0, 1, 0 }, outline.VertexList.Select(v => v.Bulge));
+            Assert.Same(layer, outline.Layer);
+            AssertPoints(tail.VertexList, 2, 0, 2, 6);
+            AssertPoints(new[] { block.Origin }, 2, 6);
+        }
+
+        /* The 90-degree text stands midway on the line from above the top port to the bottom port;
+         * the line parts keep half a text height from the text's ends */
+        void AssertGroupMarker(double x0, double winglet)
+        {
+            vdText text = (vdText)block.Entities[0];
+            Assert.Equal("AUDIO", text.TextString);
+            Assert.Equal(Math.PI / 2, text.Rotation);
+            Assert.Same(layer, text.Layer);
+            AssertPoints(new[] { text.InsertionPoint }, x0, 3.05);
+            AssertLine(block.Entities[1], x0, 5.1, x0, 3.35);
+            AssertLine(block.Entities[2], x0, 2.75, x0, 1);
+            AssertLine(block.Entities[3], x0, 5.1, x0 + winglet, 5.125);
+            AssertLine(block.Entities[4], x0, 1, x0 + winglet, 0.975);
+        }
+
+        [Fact]
+        public void InputGroupMarkerDrawsTextBetweenLinePartsWithWingletsToTheLeft()
+        {
+            shapes.TheListOfInputGroupMarkers[0].Draw(GroupMarker<InputGroupMarkerConfig>());
+            AssertGroupMarker(0.5, -0.025);
+        }
+
+        [Fact]
+        public void OutputGroupMarkerDrawsTextBetweenLinePartsWithWingletsToTheRight()
+        {
+            shapes.TheListOfOutputGroupMarkers[0].Draw(GroupMarker<OutputGroupMarkerConfig>());
+            AssertGroupMarker(3.5, 0.025);
         }
 
         [Fact]
