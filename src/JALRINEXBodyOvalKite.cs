@@ -69,8 +69,8 @@ namespace WireCAD.Library.ExtraShapes.Plugin
             poly.setDocumentDefaults();
 
             v = new Vertexes();
-            v.Add(new gPoint((x + width) / 2, y));
-            v.Add(new gPoint((x + width) / 2, y + height));
+            v.Add(new gPoint(x + width / 2, y));
+            v.Add(new gPoint(x + width / 2, y + height));
             poly.VertexList = v;
             poly.Update();
 

@@ -99,8 +99,8 @@ namespace WireCAD.Library.ExtraShapes.Plugin
             poly.setDocumentDefaults();
 
             v = new Vertexes();
-            v.Add(new gPoint((x + width) / 2, y + radius));
-            v.Add(new gPoint((x + width) / 2, (y + height - radius)));
+            v.Add(new gPoint(x + width / 2, y + radius));
+            v.Add(new gPoint(x + width / 2, (y + height - radius)));
             poly.VertexList = v;
             poly.PenWidth = MathEx.DivideByOneHundred(((ExProps)this.ExtendedProperties).PenWidth);
             poly.PenColor = ((ExProps)this.ExtendedProperties).PenColor;

@@ -130,16 +130,17 @@ namespace WireCAD.Library.ExtraShapes.Plugin.Tests
             exProps.AdditionalPadding = 100;
             exProps.PenWidth = 30;
             BodyProviderConfig body = Body();
+            body.OriginX = 1;
 
             rectangle.Draw(body);
             Assert.Equal(200, display.VerticalPadding);
             vdPolyline head = (vdPolyline)block.Entities[0], tail = (vdPolyline)block.Entities[1];
-            AssertPoints(head.VertexList, 0, 6, 4, 6, 4, 5, 0, 5, 0, 6); /* radius: half the padding */
+            AssertPoints(head.VertexList, 1, 6, 5, 6, 5, 5, 1, 5, 1, 6); /* radius: half the padding */
             Assert.Same(layer, head.Layer);
-            AssertPoints(tail.VertexList, 2, 1, 2, 5);
+            AssertPoints(tail.VertexList, 3, 1, 3, 5); /* centred on the body */
             Assert.Equal(0.3, tail.PenWidth);
             Assert.Same(exProps.PenColor, tail.PenColor);
-            AssertPoints(new[] { block.Origin }, 2, 5);
+            AssertPoints(new[] { block.Origin }, 3, 5);
             Assert.Same(tail, body.InputIntersectingBody);
             Assert.Same(tail, body.OutputIntersectingBody);
 
@@ -152,13 +153,15 @@ namespace WireCAD.Library.ExtraShapes.Plugin.Tests
         [Fact]
         public void OvalKiteDrawsBulgedOutlineAndTail()
         {
-            shapes.TheListOfBodies.FindName("JALRINEX-Oval-Kite").Draw(Body());
+            BodyProviderConfig body = Body();
+            body.OriginX = 1;
+            shapes.TheListOfBodies.FindName("JALRINEX-Oval-Kite").Draw(body);
             vdPolyline outline = (vdPolyline)block.Entities[0], tail = (vdPolyline)block.Entities[1];
-            AssertPoints(outline.VertexList, 0, 6, 4, 6, 4, 8, 0, 8, 0, 6); /* twice the padding above the top */
+            AssertPoints(outline.VertexList, 1, 6, 5, 6, 5, 8, 1, 8, 1, 6); /* twice the padding above the top */
             Assert.Equal(new double[] { 0, 1, 0, 1, 0 }, outline.VertexList.Select(v => v.Bulge));
             Assert.Same(layer, outline.Layer);
-            AssertPoints(tail.VertexList, 2, 0, 2, 6);
-            AssertPoints(new[] { block.Origin }, 2, 6);
+            AssertPoints(tail.VertexList, 3, 0, 3, 6); /* centred on the body */
+            AssertPoints(new[] { block.Origin }, 3, 6);
         }
 
         /* The 90-degree text stands midway on the line from above the top port to the bottom port;
