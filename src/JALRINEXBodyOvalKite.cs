@@ -75,7 +75,7 @@ namespace WireCAD.Library.ExtraShapes.Plugin
             poly.Update();
 
             settings.Block.Entities.AddItem(poly);
-            settings.Block.Origin = (gPoint)(v[v.Count - 1]); /* Origin is end point of the tail */
+            settings.Block.Origin = v[v.Count - 1]; /* Origin is end point of the tail */
             settings.InputIntersectingBody = poly; /* What's special about these 2 tags? They will be used to calculate the Wrap-Length */
             settings.OutputIntersectingBody = poly; /* They must be set properly */
 

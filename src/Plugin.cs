@@ -54,14 +54,14 @@ namespace WireCAD.Library.ExtraShapes.Plugin
         {
             StockShapeInfoEx TheStockShape = new StockShapeInfoEx
             {
-                ShapeImage = (System.Drawing.Image)list.FindName("JALRINEX-Rectangle-Kite").GetImage(e.ShapeSize, e.ShapeSize, (DisplayPropertyInfoEx)null),
+                ShapeImage = list.FindName("JALRINEX-Rectangle-Kite").GetImage(e.ShapeSize, e.ShapeSize, null),
                 Description = "JALRINEX-Rectangle-Kite",
                 ShapeName = "JALRINEX-Rectangle-Kite"
             };
             e.TheStockShapes.Insert(0, TheStockShape);
             TheStockShape = new StockShapeInfoEx
             {
-                ShapeImage = (System.Drawing.Image)list.FindName("JALRINEX-Oval-Kite").GetImage(e.ShapeSize, e.ShapeSize, (DisplayPropertyInfoEx)null),
+                ShapeImage = list.FindName("JALRINEX-Oval-Kite").GetImage(e.ShapeSize, e.ShapeSize, null),
                 Description = "JALRINEX-Oval-Kite",
                 ShapeName = "JALRINEX-Oval-Kite"
             };
