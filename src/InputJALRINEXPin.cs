@@ -37,8 +37,6 @@ namespace WireCAD.Library.ExtraShapes.Plugin
             VectorDraw.Geometry.gPoints Pts = new VectorDraw.Geometry.gPoints();
 
 
-            string combinedattribute = settings.Input.Name + "|" + settings.Input.Conn + "|" + settings.Input.Type;
-
             vdAttribDef ATTRIB = null;
             ATTRIB = CreateAttrib(true, string.Format("CP_IN-{0}", settings.Position), settings.GetCPName(), new gPoint(settings.OriginX - MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.PinWidth), settings.OriginY), MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.TextHeight), "PINNAME", null);
             Pts.Add(ATTRIB.InsertionPoint);
@@ -46,9 +44,6 @@ namespace WireCAD.Library.ExtraShapes.Plugin
 
             // Final Block add
             settings.Block.Entities.AddItem(ATTRIB);
-
-
-            double offset = MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.PinSpacing) / 2;
 
 
             // Line

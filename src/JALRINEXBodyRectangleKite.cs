@@ -68,8 +68,6 @@ namespace WireCAD.Library.ExtraShapes.Plugin
 
 
 
-            double ht_pad = MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.VerticalPadding) * 2;
-            double pad = MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.VerticalPadding);
             double radius = MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.VerticalPadding) / 2;
 
             vdPolyline poly = new vdPolyline();

@@ -36,8 +36,6 @@ namespace WireCAD.Library.ExtraShapes.Plugin
             VectorDraw.Geometry.gPoints Pts = new VectorDraw.Geometry.gPoints();
 
 
-            string combinedattribute = settings.Output.Name + "|" + settings.Output.Conn + "|" + settings.Output.Type;
-
             vdAttribDef ATTRIB = null;
             ATTRIB = CreateAttrib(true, string.Format("CP_OUT-{0}", settings.Position), settings.GetCPName(), new gPoint(settings.OriginX + MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.PinWidth), settings.OriginY), MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.TextHeight), "PINNAME", null);
             Pts.Add(ATTRIB.InsertionPoint);          
@@ -45,9 +43,6 @@ namespace WireCAD.Library.ExtraShapes.Plugin
 
             // Final Block add
             settings.Block.Entities.AddItem(ATTRIB);
-
-
-            double offset = MathEx.DivideByOneHundred(settings.DisplayPropertyInfo.PinSpacing) / 2;
 
 
             // Line
